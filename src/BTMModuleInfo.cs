@@ -8,7 +8,6 @@ using System.Management;
 
 
 using System.Text;
-using Roboclaw;
 
 
 namespace LorraVia
@@ -344,6 +343,26 @@ public	const int _TABLEL = 40;
         uint type;
         uint line;
         uint file;
+    }
+
+    #endregion
+
+
+    #region node
+
+    /// <summary>
+    /// One word of a script as NodeList.addnode stores it: the token, its literal value and type,
+    /// the line and its text, and the file it came from by name and number.
+    /// </summary>
+    class node
+    {
+        public string token;
+        public double value;
+        public uint type;
+        public uint line;
+        public string text;
+        public string filename;
+        public uint file;
     }
 
     #endregion

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.ComponentModel;
 
@@ -190,5 +192,134 @@ namespace LorraVia
         [DisplayName("Index 60B2h: Torque Offset")]
         [Category("Offsets")]
         public Int16 TorqueOffset { get; set; }
+    }
+
+    /// <summary>
+    /// Turns a stored option code into the choices shown in the grid and back. The grid offers a
+    /// drop-down of the table's codes, each shown as "N: text"; a chosen "N: text" or a plain
+    /// number converts back to that short. A code not in the table shows as its plain number, and
+    /// any other text throws.
+    /// </summary>
+    public class OptionCodeConverter : TypeConverter
+    {
+        private readonly SortedDictionary<short, string> options = new SortedDictionary<short, string>();
+
+        /// <summary>
+        /// The texts belong to consecutive codes starting at firstCode.
+        /// </summary>
+        protected OptionCodeConverter(short firstCode, params string[] texts)
+        {
+            for (int i = 0; i < texts.Length; i++)
+                options.Add((short)(firstCode + i), texts[i]);
+        }
+
+        public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
+        {
+            return true;
+        }
+
+        public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
+        {
+            return new StandardValuesCollection(new List<short>(options.Keys));
+        }
+
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+        {
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+        }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+        {
+            string text = value as string;
+            if (text == null)
+                return base.ConvertFrom(context, culture, value);
+
+            // Only the number before the colon counts, so the shown text need not be retyped.
+            int colon = text.IndexOf(':');
+            if (colon >= 0)
+                text = text.Substring(0, colon);
+            return short.Parse(text.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture);
+        }
+
+        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+        {
+            string text;
+            if (destinationType == typeof(string) && value is short && options.TryGetValue((short)value, out text))
+                return string.Format("{0}: {1}", value, text);
+            return base.ConvertTo(context, culture, value, destinationType);
+        }
+    }
+
+    /// <summary>
+    /// Index 605Ah (CiA 402).
+    /// </summary>
+    public class QuickStopOptionCodeConverter : OptionCodeConverter
+    {
+        public QuickStopOptionCodeConverter()
+            : base(0,
+                "Disable drive function",
+                "Slow down on slow down ramp",
+                "Slow down on quick stop ramp",
+                "Slow down on current limit",
+                "Slow down on voltage limit",
+                "Slow down on slow down ramp and stay in quick stop",
+                "Slow down on quick stop ramp and stay in quick stop",
+                "Slow down on current limit and stay in quick stop",
+                "Slow down on voltage limit and stay in quick stop")
+        {
+        }
+    }
+
+    /// <summary>
+    /// Index 605Bh (CiA 402).
+    /// </summary>
+    public class ShutdownOptionCodeConverter : OptionCodeConverter
+    {
+        public ShutdownOptionCodeConverter()
+            : base(0, "Disable drive function", "Slow down with slow down ramp, then disable drive function")
+        {
+        }
+    }
+
+    /// <summary>
+    /// Index 605Ch (CiA 402): the same choices as shutdown.
+    /// </summary>
+    public class DisableOperationOptionCodeConverter : OptionCodeConverter
+    {
+        public DisableOperationOptionCodeConverter()
+            : base(0, "Disable drive function", "Slow down with slow down ramp, then disable drive function")
+        {
+        }
+    }
+
+    /// <summary>
+    /// Index 605Dh (CiA 402): codes start at 1.
+    /// </summary>
+    public class HaltOptionCodeConverter : OptionCodeConverter
+    {
+        public HaltOptionCodeConverter()
+            : base(1,
+                "Slow down on slow down ramp",
+                "Slow down on quick stop ramp",
+                "Slow down on current limit",
+                "Slow down on voltage limit")
+        {
+        }
+    }
+
+    /// <summary>
+    /// Index 605Eh (CiA 402).
+    /// </summary>
+    public class FaultReactionOptionCodeConverter : OptionCodeConverter
+    {
+        public FaultReactionOptionCodeConverter()
+            : base(0,
+                "Disable drive function",
+                "Slow down on slow down ramp",
+                "Slow down on quick stop ramp",
+                "Slow down on current limit",
+                "Slow down on voltage limit")
+        {
+        }
     }
 }

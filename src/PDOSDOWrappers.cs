@@ -1,9 +1,117 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Text;
 
 namespace LorraVia
 {
+    /// <summary>
+    /// Shows a UInt32 as 0x and eight uppercase hex digits, and turns typed hex back into a UInt32,
+    /// with or without the 0x prefix and in either case. Text that is not hex throws, so the grid
+    /// shows its error and keeps the old value.
+    /// </summary>
+    public class HexadecimalConverter : TypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+        {
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+        }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+        {
+            string text = value as string;
+            if (text == null)
+                return base.ConvertFrom(context, culture, value);
+
+            text = text.Trim();
+            if (text.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
+                text = text.Substring(2);
+            return UInt32.Parse(text, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture);
+        }
+
+        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+        {
+            if (destinationType == typeof(string) && value is UInt32)
+                return string.Format("0x{0:X8}", value);
+            return base.ConvertTo(context, culture, value, destinationType);
+        }
+    }
+
+    // RPDO COB-ID (sub-index 1 of 0x1400-0x140F)
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    public class COBIDWrapper
+    {
+        /// <summary>
+        /// The full 32-bit value, flag bits 29-31 included, as for the TPDO COB-ID.
+        /// </summary>
+        [CategoryAttribute("RPDO Communication Parameters"),
+         DisplayName("COB-ID"),
+         Description("Communication Object ID (32-bit configuration), bit 31: PDO invalid.\n" +
+                     "Default RPDO CAN-IDs: 0x200/0x300/0x400/0x500 + Node-ID."),
+         RefreshProperties(RefreshProperties.All),
+         TypeConverter(typeof(HexadecimalConverter))]
+        public UInt32 Value { get; set; }
+
+        public override string ToString()
+        {
+            return string.Format("0x{0:X8}", Value);
+        }
+    }
+
+    // RPDO Communication Parameters (0x1400-0x140F)
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    public class RPDOCommWrapper
+    {
+        /// <summary>
+        /// The COB-ID object is made here and never replaced, so load and save can reach
+        /// SubIndex1.Value at once.
+        /// </summary>
+        public RPDOCommWrapper()
+        {
+            SubIndex1 = new COBIDWrapper();
+        }
+
+        [CategoryAttribute("RPDO Communication Parameters"),
+         DisplayName("Sub-index 1: COB-ID"),
+         Description("Communication Object ID of the received PDO.\n" +
+                     "Default RPDO CAN-IDs: 0x200/0x300/0x400/0x500 + Node-ID."),
+         RefreshProperties(RefreshProperties.All),
+         TypeConverter(typeof(ExpandableObjectConverter))]
+        public COBIDWrapper SubIndex1 { get; private set; }
+
+        [CategoryAttribute("RPDO Communication Parameters"),
+         DisplayName("Sub-index 2: Transmission Type"),
+         Description("When received data takes effect (0-255):\n" +
+                     "0-240: at the next SYNC; 254/255: at once (event-driven)."),
+         RefreshProperties(RefreshProperties.All)]
+        public UInt32 SubIndex2 { get; set; }
+
+        [CategoryAttribute("RPDO Communication Parameters"),
+         DisplayName("Sub-index 3: Inhibit Time"),
+         Description("Value in units of 100 microseconds (0.1 ms)."),
+         RefreshProperties(RefreshProperties.All)]
+        public UInt32 SubIndex3 { get; set; }
+
+        [CategoryAttribute("RPDO Communication Parameters"),
+         DisplayName("Sub-index 5: Event Timer"),
+         Description("Deadline in milliseconds for the next RPDO; 0 disables it."),
+         RefreshProperties(RefreshProperties.All)]
+        public UInt32 SubIndex5 { get; set; }
+
+        [CategoryAttribute("RPDO Communication Parameters"),
+         DisplayName("Sub-index 6: SYNC Start Value"),
+         Description("Synchronization start value (0-240)."),
+         RefreshProperties(RefreshProperties.All)]
+        public UInt32 SubIndex6 { get; set; }
+
+        public override string ToString()
+        {
+            // The same summary as the TPDO wrapper: the COB-ID in hex, the rest in decimal.
+            return string.Format("0x{0:X8}, {1}, {2}, {3}, {4}",
+                SubIndex1.Value, SubIndex2, SubIndex3, SubIndex5, SubIndex6);
+        }
+    }
+
     // TPDO Communication Parameters (0x1800-0x1803)
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public class TPDOCommWrapper
