@@ -682,7 +682,9 @@ public	const int _TABLEL = 40;
         
         static public double GetPicFloat(double value)
         {
-            return BitConverter.ToUInt32(BitConverter.GetBytes(value), 0);
+            // The inverse of GetPicInt: the value's IEEE single bits as an integer, so 1.0 gives
+            // 1065353216 (0x3F800000).
+            return BitConverter.ToUInt32(BitConverter.GetBytes((float)value), 0);
         }
 
         static public double GetPicInt(double value)
@@ -810,7 +812,20 @@ public	const int _TABLEL = 40;
 
         public LinkedListNode<node> addnode(ref LinkedListNode<node> code, string str, double value, uint type, uint line, string text, string file, uint filenum)
         {
-            return code;
+            // The new node is linked after code and returned, so the caller moves onto it. With
+            // no code yet, as for the first word, it goes at the end of the list.
+            node word = new node();
+            word.token = str;
+            word.value = value;
+            word.type = type;
+            word.line = line;
+            word.text = text;
+            word.filename = file;
+            word.file = filenum;
+
+            if (code == null)
+                return this.AddLast(word);
+            return this.AddAfter(code, word);
         }
 
         public LinkedListNode<node> Exp2(ref LinkedListNode<node> code, ref int isFloat, ref TokenList list)
