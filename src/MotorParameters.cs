@@ -200,7 +200,7 @@ namespace LorraVia
     /// number converts back to that short. A code not in the table shows as its plain number, and
     /// any other text throws.
     /// </summary>
-    public class OptionCodeConverter : TypeConverter
+    public class OptionCodeConverter : Int16Converter
     {
         private readonly SortedDictionary<short, string> options = new SortedDictionary<short, string>();
 
@@ -221,11 +221,6 @@ namespace LorraVia
         public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
         {
             return new StandardValuesCollection(new List<short>(options.Keys));
-        }
-
-        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
-        {
-            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
         }
 
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)

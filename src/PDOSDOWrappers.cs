@@ -10,13 +10,8 @@ namespace LorraVia
     /// with or without the 0x prefix and in either case. Text that is not hex throws, so the grid
     /// shows its error and keeps the old value.
     /// </summary>
-    public class HexadecimalConverter : TypeConverter
+    public class HexadecimalConverter : UInt32Converter
     {
-        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
-        {
-            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
-        }
-
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
         {
             string text = value as string;

@@ -33,18 +33,27 @@ namespace LorraVia.Tests
         }
 
         /// <summary>
+        /// A list of the words saved one after another, all from line 1 of main.bas.
+        /// </summary>
+        private static NodeList Saved(params string[] words)
+        {
+            NodeList list = new NodeList();
+            LinkedListNode<node> code = null;
+            foreach (string word in words)
+                code = list.saveword(ref code, word, 1, string.Join(" ", words), "main.bas", 0);
+            return list;
+        }
+
+        /// <summary>
         /// A word is linked after the node it is given, not at the list's end.
         /// </summary>
         [Fact]
         public void WordIsLinkedAfterTheGivenNode()
         {
-            NodeList list = new NodeList();
-            LinkedListNode<node> code = null;
-            code = list.saveword(ref code, "A", 1, "A B", "main.bas", 0);
-            code = list.saveword(ref code, "B", 1, "A B", "main.bas", 0);
+            NodeList list = Saved("A", "B");
 
             LinkedListNode<node> first = list.First;
-            LinkedListNode<node> added = list.saveword(ref first, ":", 1, "A B", "main.bas", 0);
+            LinkedListNode<node> added = list.saveword(ref first, ":", 1, "A : B", "main.bas", 0);
 
             Assert.Equal(new[] { "A", ":", "B" }, list.Select(n => n.token));
             Assert.Same(list.First.Next, added);
@@ -53,9 +62,8 @@ namespace LorraVia.Tests
         [Fact]
         public void EmptyCharacterLiteralThrowsAndAddsNothing()
         {
-            NodeList list = new NodeList();
-            LinkedListNode<node> code = null;
-            code = list.saveword(ref code, "A", 1, "A \"\"", "main.bas", 0);
+            NodeList list = Saved("A");
+            LinkedListNode<node> code = list.Last;
 
             Assert.Throws<InvalidOperationException>(() => list.saveword(ref code, "\"\"", 1, "A \"\"", "main.bas", 0));
             Assert.Single(list);
@@ -64,11 +72,7 @@ namespace LorraVia.Tests
         [Fact]
         public void DelReturnsTheNextNodeOrThePreviousAtTheTail()
         {
-            NodeList list = new NodeList();
-            LinkedListNode<node> code = null;
-            code = list.saveword(ref code, "A", 1, "A B C", "main.bas", 0);
-            code = list.saveword(ref code, "B", 1, "A B C", "main.bas", 0);
-            code = list.saveword(ref code, "C", 1, "A B C", "main.bas", 0);
+            NodeList list = Saved("A", "B", "C");
 
             LinkedListNode<node> first = list.First;
             LinkedListNode<node> next = list.del(ref first);
