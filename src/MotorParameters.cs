@@ -277,14 +277,10 @@ namespace LorraVia
     }
 
     /// <summary>
-    /// Index 605Ch (CiA 402): the same choices as shutdown.
+    /// Index 605Ch (CiA 402): the same choices as shutdown, from its table.
     /// </summary>
-    public class DisableOperationOptionCodeConverter : OptionCodeConverter
+    public class DisableOperationOptionCodeConverter : ShutdownOptionCodeConverter
     {
-        public DisableOperationOptionCodeConverter()
-            : base(0, "Disable drive function", "Slow down with slow down ramp, then disable drive function")
-        {
-        }
     }
 
     /// <summary>
