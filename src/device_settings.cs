@@ -249,8 +249,8 @@ namespace LorraVia
             // the caller.
             using (StreamWriter wr = new StreamWriter(FileName))
             {
-                // Serialization errors are swallowed and the method returns normally, so the
-                // caller cannot tell that the file may be empty or partly written.
+                // Serialization errors are passed on to the caller, since the file may by then be
+                // empty or partly written.
                 try
                 {
                     XmlSerializer serializer = new XmlSerializer(this.GetType());
@@ -259,7 +259,7 @@ namespace LorraVia
                 }
                 catch (Exception)
                 {
-                    return;
+                    throw;
                 }
             }
         }

@@ -46,6 +46,19 @@ namespace LorraVia.Tests
             Assert.Equal((sbyte)-3, loaded.canopen.motors[1].homingMethod);
         }
 
+        /// <summary>
+        /// A save that fails part way, here on a serial number cut in the middle of a character,
+        /// reaches the caller instead of passing for success.
+        /// </summary>
+        [Fact]
+        public void FailedSaveThrows()
+        {
+            device_settings settings = new device_settings();
+            settings.serialnumber = "SN\U0001F600".Substring(0, 3);
+
+            Assert.Throws<InvalidOperationException>(() => settings.Save(path));
+        }
+
         [Fact]
         public void LoadRefusesAFileWithADtd()
         {
