@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using System.ServiceProcess;
@@ -587,7 +588,7 @@ public	const int _TABLEL = 40;
                     {
                         // This prefix test must stay ahead of the digit branch below. Because a
                         // leading '0' is a digit, "0X1F" would otherwise reach TryParse, which
-                        // fails and yields 0. Only an uppercase X is recognized.
+                        // fails on the X and throws. Only an uppercase X is recognized.
                         token = token.Remove(0, 2);
                         return (hextodec(token));
                     }
@@ -634,9 +635,10 @@ public	const int _TABLEL = 40;
                     }
 
                     double temp = 0;
-                    // TryParse uses the current culture's separators, and it leaves temp at 0 when
-                    // parsing fails, so a malformed decimal becomes 0 without an error.
-                    double.TryParse(token, out temp);
+                    // Script constants always use a dot as the decimal point, whatever the
+                    // machine's culture, and a malformed decimal throws like a bad digit above.
+                    if (!double.TryParse(token, NumberStyles.Float, CultureInfo.InvariantCulture, out temp))
+                        throw new InvalidOperationException(string.Format("Bad Decimal constant: {0}\n", token));
 
                     return temp;
                 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Xunit;
 
 namespace LorraVia.Tests
@@ -118,9 +120,29 @@ namespace LorraVia.Tests
         [InlineData("$1f")]
         [InlineData("%102")]
         [InlineData("0FB")]
+        [InlineData("1.2.3")]
         public void BadDigitThrows(string token)
         {
             Assert.Throws<InvalidOperationException>(() => Conversion.getvalue(token));
+        }
+
+        /// <summary>
+        /// A decimal constant keeps its dot as the decimal point where the machine's culture uses a
+        /// comma.
+        /// </summary>
+        [Fact]
+        public void DecimalConstantIgnoresTheMachineCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(1.5, Conversion.getvalue("1.5"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
