@@ -502,31 +502,29 @@ public	const int _TABLEL = 40;
         static public uint hextodec(string digits)
         {
             int i, sum, value;
-            int temp = digits.Length - 1;
+            int last = digits.Length - 1;
 
             sum = 0;
 
-            for (i = temp; i >= 0; i--)
+            for (i = last; i >= 0; i--)
             {
                 if ((digits[i] >= '0') & (digits[i] <= '9'))
                 {
                     value = digits[i] - '0';
                     // Eight digits fill the int. In an unchecked context "FFFFFFFF" sums to -1,
                     // and the cast back gives 4294967295.
-                    value <<= ((temp - i) * 4);
+                    value <<= ((last - i) * 4);
                     sum = sum + value;
                 }
                 else if ((digits[i] >= 'A') & (digits[i] <= 'F'))
                 {
                     value = digits[i] - 'A' + 10;
-                    value <<= ((temp - i) * 4);
+                    value <<= ((last - i) * 4);
                     sum = sum + value;
                 }
                 else
                 {
-                    string dstr;
-                    dstr = string.Format("Bad Hex digit in constant:{0}\n", digits);
-                    throw new InvalidOperationException(dstr);
+                    throw new InvalidOperationException(string.Format("Bad Hex digit in constant:{0}\n", digits));
                 }
             };
             return ((uint)sum);
@@ -542,23 +540,21 @@ public	const int _TABLEL = 40;
         {
             int i, sum, value;
 
-            int temp = digits.Length - 1;
+            int last = digits.Length - 1;
 
             sum = 0;
 
-            for (i = temp; i >= 0; i--)
+            for (i = last; i >= 0; i--)
             {
                 if ((digits[i] >= '0') & (digits[i] <= '1'))
                 {
                     value = digits[i] - '0';
-                    value <<= (temp - i);
+                    value <<= (last - i);
                     sum += value;
                 }
                 else
                 {
-                    string dstr;
-                    dstr = string.Format("Bad Binary digit in constant: {0}\n", digits);
-                    throw new InvalidOperationException(dstr);
+                    throw new InvalidOperationException(string.Format("Bad Binary digit in constant: {0}\n", digits));
 
                 }
             };
