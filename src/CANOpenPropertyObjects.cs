@@ -637,52 +637,52 @@ namespace LorraVia
             {
                 if (canopenData.motors[i] != null)
                 {
-                    MotorParameters self = _motors[i];
+                    MotorParameters src = _motors[i];
                     DriveProfile dst = canopenData.motors[i];
 
-                    dst.quickStopOptionCode = self.QuickStopOptionCode;
-                    dst.shutdownOptionCode = self.ShutdownOptionCode;
-                    dst.disableOperationOptionCode = self.DisableOperationOptionCode;
-                    dst.haltOptionCode = self.HaltOptionCode;
-                    dst.faultReactionOptionCode = self.FaultReactionOptionCode;
-                    dst.followingErrorWindow = self.FollowingErrorWindow;
+                    dst.quickStopOptionCode = src.QuickStopOptionCode;
+                    dst.shutdownOptionCode = src.ShutdownOptionCode;
+                    dst.disableOperationOptionCode = src.DisableOperationOptionCode;
+                    dst.haltOptionCode = src.HaltOptionCode;
+                    dst.faultReactionOptionCode = src.FaultReactionOptionCode;
+                    dst.followingErrorWindow = src.FollowingErrorWindow;
                     // The time values are narrowed to ushort here, while load assigns them without
                     // a cast. Values above 65535 wrap on save; for example, 65536 becomes 0.
-                    dst.followingErrorTimeOut = (ushort)self.FollowingErrorTimeOut;
-                    dst.positionWindow = self.PositionWindow;
-                    dst.positionWindowTime = (ushort)self.PositionWindowTime;
-                    dst.positionRangeLimitMin = self.PositionRangeLimit.Min;
-                    dst.positionRangeLimitMax = self.PositionRangeLimit.Max;
-                    dst.homeOffset = self.HomeOffset;
-                    dst.polarity = self.Polarity;
-                    dst.softwarePositionLimitMin = self.SoftwarePositionLimit.Min;
-                    dst.softwarePositionLimitMax = self.SoftwarePositionLimit.Max;
-                    dst.velocityWindow = self.VelocityWindow;
-                    dst.velocityWindowTime = (ushort)self.VelocityWindowTime;
+                    dst.followingErrorTimeOut = (ushort)src.FollowingErrorTimeOut;
+                    dst.positionWindow = src.PositionWindow;
+                    dst.positionWindowTime = (ushort)src.PositionWindowTime;
+                    dst.positionRangeLimitMin = src.PositionRangeLimit.Min;
+                    dst.positionRangeLimitMax = src.PositionRangeLimit.Max;
+                    dst.homeOffset = src.HomeOffset;
+                    dst.polarity = src.Polarity;
+                    dst.softwarePositionLimitMin = src.SoftwarePositionLimit.Min;
+                    dst.softwarePositionLimitMax = src.SoftwarePositionLimit.Max;
+                    dst.velocityWindow = src.VelocityWindow;
+                    dst.velocityWindowTime = (ushort)src.VelocityWindowTime;
                     // VelocityThreshold is also narrowed to ushort on save, so the same wrap
                     // applies above 65535.
-                    dst.velocityThreshold = (ushort)self.VelocityThreshold;
-                    dst.maxTorque = self.MaxTorque;
-                    dst.maxCurrentDs402 = self.MaxCurrent;
-                    dst.motorRatedCurrent = self.MotorRatedCurrent;
-                    dst.motorRatedTorque = self.MotorRatedTorque;
-                    dst.positiveTorqueLimit = self.PositiveTorqueLimit;
-                    dst.negativeTorqueLimit = self.NegativeTorqueLimit;
-                    dst.positionEncoderIncrements = self.PositionEncoderResolution.Increments;
-                    dst.positionMotorRevolutions = self.PositionEncoderResolution.MotorRevolutions;
-                    dst.velocityEncoderIncrements = self.VelocityEncoderResolution.Increments;
-                    dst.velocityMotorRevolutions = self.VelocityEncoderResolution.MotorRevolutions;
-                    dst.gearRatioMotorRevs = self.GearRatio.MotorRevs;
-                    dst.gearRatioShaftRevs = self.GearRatio.ShaftRevs;
-                    dst.feedConstantFeed = self.FeedConstant.Feed;
-                    dst.feedConstantShaftRevs = self.FeedConstant.ShaftRevs;
-                    dst.homingMethod = self.HomingMethod;
-                    dst.homingSpeedSwitch = self.HomingSpeeds.SwitchSearch;
-                    dst.homingSpeedZero = self.HomingSpeeds.ZeroSearch;
-                    dst.homingAcceleration = self.HomingAcceleration;
-                    dst.positionOffset = self.PositionOffset;
-                    dst.velocityOffset = self.VelocityOffset;
-                    dst.torqueOffset = self.TorqueOffset;
+                    dst.velocityThreshold = (ushort)src.VelocityThreshold;
+                    dst.maxTorque = src.MaxTorque;
+                    dst.maxCurrentDs402 = src.MaxCurrent;
+                    dst.motorRatedCurrent = src.MotorRatedCurrent;
+                    dst.motorRatedTorque = src.MotorRatedTorque;
+                    dst.positiveTorqueLimit = src.PositiveTorqueLimit;
+                    dst.negativeTorqueLimit = src.NegativeTorqueLimit;
+                    dst.positionEncoderIncrements = src.PositionEncoderResolution.Increments;
+                    dst.positionMotorRevolutions = src.PositionEncoderResolution.MotorRevolutions;
+                    dst.velocityEncoderIncrements = src.VelocityEncoderResolution.Increments;
+                    dst.velocityMotorRevolutions = src.VelocityEncoderResolution.MotorRevolutions;
+                    dst.gearRatioMotorRevs = src.GearRatio.MotorRevs;
+                    dst.gearRatioShaftRevs = src.GearRatio.ShaftRevs;
+                    dst.feedConstantFeed = src.FeedConstant.Feed;
+                    dst.feedConstantShaftRevs = src.FeedConstant.ShaftRevs;
+                    dst.homingMethod = src.HomingMethod;
+                    dst.homingSpeedSwitch = src.HomingSpeeds.SwitchSearch;
+                    dst.homingSpeedZero = src.HomingSpeeds.ZeroSearch;
+                    dst.homingAcceleration = src.HomingAcceleration;
+                    dst.positionOffset = src.PositionOffset;
+                    dst.velocityOffset = src.VelocityOffset;
+                    dst.torqueOffset = src.TorqueOffset;
                 }
             }
         }
