@@ -245,22 +245,14 @@ namespace LorraVia
         /// </summary>
         public void Save(String FileName)
         {
-            // Opening the writer sits outside the try, so a bad path or denied access throws to
-            // the caller.
+            // A bad path or denied access throws to the caller.
             using (StreamWriter wr = new StreamWriter(FileName))
             {
                 // Serialization errors are passed on to the caller, since the file may by then be
                 // empty or partly written.
-                try
-                {
-                    XmlSerializer serializer = new XmlSerializer(this.GetType());
-                    serializer.Serialize(wr, this);
-                    wr.Flush();
-                }
-                catch (Exception)
-                {
-                    throw;
-                }
+                XmlSerializer serializer = new XmlSerializer(this.GetType());
+                serializer.Serialize(wr, this);
+                wr.Flush();
             }
         }
 
