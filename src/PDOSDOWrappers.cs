@@ -107,7 +107,7 @@ namespace LorraVia
         }
     }
 
-    // TPDO Communication Parameters (0x1800-0x1803)
+    // TPDO Communication Parameters (0x1800-0x180F)
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public class TPDOCommWrapper
     {
@@ -225,7 +225,7 @@ namespace LorraVia
         }
     }
 
-    // RPDO Mapping Parameters (0x1600-0x1603) - Receive
+    // RPDO Mapping Parameters (0x1600-0x160F) - Receive
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public class RPDOMappingWrapper
     {
@@ -312,7 +312,7 @@ namespace LorraVia
         }
     }
 
-    // TPDO Mapping Parameters (0x1A00-0x1A03) - Transmit
+    // TPDO Mapping Parameters (0x1A00-0x1A0F) - Transmit
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public class TPDOMappingWrapper
     {
