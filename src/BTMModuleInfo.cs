@@ -4,8 +4,6 @@ using System.Data;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using System.ServiceProcess;
-using System.Management;
 
 
 using System.Text;
